@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Cinemachine;
@@ -83,7 +84,7 @@ namespace ixtador.brasatra.example
                     var renderer = usable.AddComponent<Renderer>();
                     renderer.material = wood;
                     usable.AddComponent<Collider>().size = new Vector3(0.5f, 0.5f, 0.5f);
-                    Add<Highlight>(usable, ("highlightMaterial", highlight), ("renderers", new System.Collections.Generic.List<Renderer> { renderer }));
+                    Add<Highlight>(usable, ("highlightMaterial", highlight), ("renderers", new List<Renderer> { renderer }));
                     return usable;
                 }
                 Renderer Light(string name)

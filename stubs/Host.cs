@@ -59,7 +59,7 @@ namespace UnityEngine
                 FieldInfo field = null;
                 for (Type type = target.GetType(); field == null && type != null; type = type.BaseType)
                     field = type.GetField(name, Members);
-                if (field == null || field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField))))
+                if (field == null || field.IsDefined(typeof(NonSerializedAttribute)) || !(field.IsPublic || field.IsDefined(typeof(SerializeField))))
                     throw new ArgumentException($"{target.GetType().Name} has no serialized field {name}");
                 field.SetValue(target, value);
             }
