@@ -1,8 +1,10 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using Cinemachine;
 using UnityEngine;
 using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
 using UnityEngine.UIElements;
 
 namespace ixtador.brasatra.example
@@ -13,6 +15,33 @@ namespace ixtador.brasatra.example
     public static class Player
     {
         public const float FrameTime = 0.02f;
+
+        /// <summary>
+        /// Starts a new session with the game's scenes and loads one.
+        /// </summary>
+        public static void Begin(string scene)
+        {
+            Host.Reset();
+            Scenes.Register();
+            SceneManager.LoadScene(scene);
+            Host.Frame(FrameTime);
+        }
+
+        /// <summary>
+        /// The first element of that type and name in the scene's UI documents.
+        /// </summary>
+        public static T Ui<T>(string name) where T : VisualElement
+        {
+            return Host.Objects.SelectMany(o => o.GetComponents<UIDocument>()).Select(d => d.rootVisualElement.Q<T>(name)).FirstOrDefault(e => e != null);
+        }
+
+        /// <summary>
+        /// The live virtual camera: the one with the highest priority.
+        /// </summary>
+        public static CinemachineVirtualCamera LiveCamera()
+        {
+            return Host.Objects.SelectMany(o => o.GetComponents<CinemachineVirtualCamera>()).OrderByDescending(c => c.Priority).FirstOrDefault();
+        }
 
         /// <summary>
         /// Carries out one line and runs the frames it takes; false for a line it does not know.
@@ -35,8 +64,7 @@ namespace ixtador.brasatra.example
                     device.Release(what);
                     break;
                 case "click":
-                    var button = Host.Objects.SelectMany(o => o.GetComponents<UIDocument>())
-                        .Select(d => d.rootVisualElement.Q<Button>(what)).FirstOrDefault(b => b != null);
+                    var button = Ui<Button>(what);
                     if (button == null || !button.Click())
                         return false;
                     break;

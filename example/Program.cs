@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cinemachine;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UIElements;
 
 namespace ixtador.brasatra.example
@@ -17,9 +15,7 @@ namespace ixtador.brasatra.example
     {
         public static void Main()
         {
-            Scenes.Register();
-            SceneManager.LoadScene("TitleScreen");
-            Host.Frame(Player.FrameTime);
+            Player.Begin("TitleScreen");
             var seen = Screen();
             Print(new Dictionary<string, string>(), seen);
             string line;
@@ -57,7 +53,7 @@ namespace ixtador.brasatra.example
         private static Dictionary<string, string> Screen()
         {
             var seen = new Dictionary<string, string> { ["scene"] = Host.ActiveScene, ["cursor"] = Cursor.lockState.ToString() };
-            var live = Host.Objects.SelectMany(o => o.GetComponents<CinemachineVirtualCamera>()).OrderByDescending(c => c.Priority).FirstOrDefault();
+            var live = Player.LiveCamera();
             if (live)
                 seen["live camera"] = live.name;
             foreach (var o in Host.Objects)

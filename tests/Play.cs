@@ -1,8 +1,6 @@
-using System.Linq;
 using ixtador.brasatra.example;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UIElements;
 using Xunit;
 
@@ -18,10 +16,7 @@ namespace ixtador.brasatra.tests
     {
         public static void Load(string scene, params string[] lines)
         {
-            Host.Reset();
-            Scenes.Register();
-            SceneManager.LoadScene(scene);
-            Host.Frame(Player.FrameTime);
+            Player.Begin(scene);
             Lines(lines);
         }
 
@@ -31,13 +26,8 @@ namespace ixtador.brasatra.tests
                 Assert.True(Player.Do(line), line);
         }
 
-        public static T Ui<T>(string name) where T : VisualElement
-        {
-            return Host.Objects.SelectMany(o => o.GetComponents<UIDocument>()).Select(d => d.rootVisualElement.Q<T>(name)).First(e => e != null);
-        }
-
-        public static bool Shown(string name) => Ui<VisualElement>(name).IsVisible();
-        public static string Text(string name) => Ui<TextElement>(name).text;
+        public static bool Shown(string name) => Player.Ui<VisualElement>(name).IsVisible();
+        public static string Text(string name) => Player.Ui<TextElement>(name).text;
         public static string Looks(string name) => GameObject.Find(name).GetComponent<Renderer>().material.name;
         public static TextMeshPro Text3D(string name) => GameObject.Find(name).GetComponent<TextMeshPro>();
         public static bool Plays(string name) => GameObject.Find(name).GetComponent<AudioSource>().isPlaying;

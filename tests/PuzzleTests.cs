@@ -6,11 +6,7 @@ namespace ixtador.brasatra.tests
 {
     public class PuzzleTests
     {
-        private static string LiveCamera()
-        {
-            return (GameObject.Find("DigitCam").GetComponent<Cinemachine.CinemachineVirtualCamera>().Priority == 10) ? "DigitCam"
-                : (GameObject.Find("GridCam").GetComponent<Cinemachine.CinemachineVirtualCamera>().Priority == 10) ? "GridCam" : "PlayerCam";
-        }
+        private static string LiveCamera() => ixtador.brasatra.example.Player.LiveCamera().name;
 
         [Fact]
         public void TheDigitCodeIsEnteredSolvedAndLeft()
