@@ -10,8 +10,9 @@ namespace ixtador.brasatra
 
         private void OnTriggerEnter(Collider other)
         {
-            // Raises only when a channel is assigned and the collider carries the tag.
-            if (targetTag == null || other.CompareTag(targetTag))
+            // Raises only while enabled, when a channel is assigned and the collider carries the
+            // tag (any collider when the tag is left blank).
+            if (enabled && (string.IsNullOrEmpty(targetTag) || other.CompareTag(targetTag)))
             {
                 if (gameEvent != null)
                 {

@@ -65,8 +65,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sends OnTriggerEnter to a trigger's enabled behaviours for each collider that began to
-        /// overlap it since the last frame.
+        /// Sends OnTriggerEnter to a trigger's behaviours, disabled ones too, for each collider that
+        /// began to overlap it since the last frame.
         /// </summary>
         internal static void Step()
         {
@@ -79,7 +79,7 @@ namespace UnityEngine
                     touching.Add((trigger, other));
                     if (_touching.Contains((trigger, other)))
                         continue;
-                    foreach (var behaviour in trigger.GetComponents<MonoBehaviour>().Where(b => b.enabled))
+                    foreach (var behaviour in trigger.GetComponents<MonoBehaviour>())
                         Host.Send(behaviour, "OnTriggerEnter", other);
                 }
             }

@@ -122,6 +122,10 @@ namespace ixtador.brasatra.tests
             Lines("goto LavaRoom", "wait 1");
             Assert.True(At("Lava").z < 40);
             Assert.False(zone.enabled);
+            var lava = GameObject.Find("Lava").GetComponent<LavaMovementComponent>();
+            lava.play = false;
+            Lines("goto Spawn", "goto LavaRoom", "wait 1");
+            Assert.False(lava.play);
         }
 
         [Fact]
