@@ -85,12 +85,12 @@ namespace ixtador.brasatra
             }
         }
 
-        void moveToward(int x, int y)
+        void moveToward(int row, int column)
         {
             buttonsRenderer[selectedIndex].material = digits[selectedIndex] == 1 ? activeMaterial : inactiveMaterial;
             // Adding 9 before the modulo keeps the index in 0..8 when the row is -1, e.g. row -1,
             // column 2 gives 8, wrapping to the bottom row.
-            selectedIndex = ((x * 3 + y) + 9) % 9;
+            selectedIndex = ((row * 3 + column) + 9) % 9;
             buttonsRenderer[selectedIndex].material = digits[selectedIndex] == 1 ? hightlightActiveMaterial : hightlightInactiveMaterial;
         }
     }
