@@ -42,10 +42,10 @@ namespace ixtador.brasatra
         {
             code_glissant.Add(note);
             code.Init();
-            List<int> tmp = code_glissant.TakeLast(code.currentCombination.Length).ToList();
-            for (int i = 0; i < tmp.Count; i++)
+            List<int> lastNotes = code_glissant.TakeLast(code.currentCombination.Length).ToList();
+            for (int i = 0; i < lastNotes.Count; i++)
             {
-                code.updateCode(tmp[i], i);
+                code.updateCode(lastNotes[i], i);
             }
         }
     }

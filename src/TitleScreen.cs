@@ -72,8 +72,8 @@ namespace ixtador.brasatra
         {
             // Example: 125.7 seconds gives "02min 05s"; minutes are not capped at 59.
             int minutes = Mathf.FloorToInt(seconds / 60F);
-            int seconds2 = Mathf.FloorToInt(seconds % 60F);
-            return $"{minutes:00}min {seconds2:00}s";
+            int remainingSeconds = Mathf.FloorToInt(seconds % 60F);
+            return $"{minutes:00}min {remainingSeconds:00}s";
         }
 
         void QuitGame()
