@@ -24,10 +24,10 @@ namespace ixtador.brasatra
         void Start()
         {
             _startTime = Time.time;
-                   // Both lookups need elements with exactly these names in the UI document,
-                   // otherwise showing a badge fails.
-                   _bobBadgeVisual  = uiDocument.rootVisualElement.Q<VisualElement>("Badge_bob");
-                _johnBadgeVisual = uiDocument.rootVisualElement.Q<VisualElement>("Badge_john");
+            // Both lookups need elements with exactly these names in the UI document,
+            // otherwise showing a badge fails.
+            _bobBadgeVisual  = uiDocument.rootVisualElement.Q<VisualElement>("Badge_bob");
+            _johnBadgeVisual = uiDocument.rootVisualElement.Q<VisualElement>("Badge_john");
         }
 
         public void TakeBobBadge()
